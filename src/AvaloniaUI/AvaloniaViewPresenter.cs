@@ -1,0 +1,7 @@
+using Daldevel.AvaloniaUI;
+
+namespace Daldevel.RemoteDesktopManager.AvaloniaUI;
+
+internal class AvaloniaViewPresenter : IAvaloniaViewPresenter
+{
+}

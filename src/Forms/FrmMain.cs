@@ -1,0 +1,5 @@
+namespace Daldevel.RemoteDesktopManager.Forms;
+
+public class FrmMain : FrmXtra
+{
+}

@@ -1,0 +1,6 @@
+namespace Daldevel.RemoteDesktopManager.Managers;
+
+internal static class BusinessManager
+{
+    public static UIService UIService { get; } = new();
+}

@@ -1,0 +1,9 @@
+namespace Daldevel.RemoteDesktopManager.Managers;
+
+public enum DpiAwareness
+{
+    System,
+    SystemScalingAndPerMonitor,
+    Off,
+    PerMonitorV2
+}

@@ -1,0 +1,6 @@
+namespace Daldevel.RemoteDesktopManager.Managers;
+
+internal static class EngineCurrencyManager
+{
+    public static UIEngine CurrentUIEngine => UIEngine.WindowsForms;
+}

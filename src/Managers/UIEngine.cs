@@ -1,0 +1,6 @@
+namespace Daldevel.RemoteDesktopManager.Managers;
+
+public enum UIEngine
+{
+    WindowsForms
+}

@@ -1,0 +1,6 @@
+namespace Daldevel.Utils;
+
+internal static class ThreadManager
+{
+    public const string UIThreadName = "UI";
+}

@@ -1,0 +1,10 @@
+// Stand-in for Avalonia.Win32's rendering modes, off Windows.
+namespace Avalonia.Win32;
+
+public enum Win32RenderingMode
+{
+    AngleEgl,
+    Software,
+    Wgl,
+    Vulkan
+}
