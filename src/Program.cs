@@ -71,9 +71,9 @@ internal static class Program
             }
 
             // CheckInstance returning false means another instance already holds the lock.
-            var canOpenNewInstance = !InstanceManager.CheckInstance(true);
+            var otherInstanceRunning = !InstanceManager.CheckInstance(true);
 
-            if (!ConsoleManager.RestartSwitchFound && canOpenNewInstance)
+            if (!ConsoleManager.RestartSwitchFound && otherInstanceRunning)
             {
                 // Hands the launch to the running instance unless a restart switch was given, in
                 // which case this process continues.
