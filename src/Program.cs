@@ -183,7 +183,7 @@ internal static class Program
 
     private static void PreLoadDevExpressComponents()
     {
-        var barAndDockingController = DevExpress.XtraBars.BarAndDockingController.Default;
+        _ = DevExpress.XtraBars.BarAndDockingController.Default;
     }
 
 }
