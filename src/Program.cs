@@ -106,7 +106,7 @@ internal static class Program
             // either way.
             if (!LogManager.LogError(ex))
             {
-                BusinessManager.UIService.ShowErrorMessage(RemoteDesktopManager.Managers.EngineCurrencyManager.CurrentUIEngine, ex, FrmXtra.DefaultFormTitle);
+                BusinessManager.UIService.ShowErrorMessage(UIEngineManager.CurrentUIEngine, ex, FrmXtra.DefaultFormTitle);
             }
             return -1;
         }

@@ -1,6 +1,6 @@
 namespace Daldevel.RemoteDesktopManager.Managers;
 
-internal static class EngineCurrencyManager
+internal static class UIEngineManager
 {
     public static UIEngine CurrentUIEngine => UIEngine.WindowsForms;
 }
